@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Common base for the game's behaviours.
+/// </summary>
+public class BaseMonoBehaviour : MonoBehaviour {
+}

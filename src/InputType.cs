@@ -1,0 +1,4 @@
+public enum InputType {
+    LeftInput,
+    RightInput
+}

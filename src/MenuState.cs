@@ -1,0 +1,7 @@
+public enum MenuState {
+    Logo,
+    Options,
+    Credits,
+    LevelSelect,
+    Shop
+}
