@@ -182,5 +182,6 @@ public class ANimationSprite : MonoBehaviour
     public void SetFrame(int index)
     {
         index %= Sprites.Length;
+        GetComponent<UI2DSprite>().nextSprite = Sprites[index];
     }
 }

@@ -118,9 +118,11 @@ public class GUIManager : MonoBehaviour {
 
     public void PauseBtn()
     {        
+        Pause();
     }    
     private void ResumeBtn()
     {     
+        Resume();
     }
 
     private void ToggleMusicBtn()
@@ -234,6 +236,7 @@ public class GUIManager : MonoBehaviour {
 
     public void ShowLifeTimer(bool enabled)
     {
+        LifeTimer.SetActive(enabled);
     }
 
     public void ShowBuyLifeMenu()

@@ -19,5 +19,6 @@ public class PortalBehavior : MonoBehaviour, ITriggerBehavior {
     }
 
     public void Trigger() {
+        GameManager.Instance.LevelCompleted();
     }
 }
