@@ -53,6 +53,11 @@ namespace UnityEngine {
                 o.prefab = true;
         }
 
+        /// <summary>For the host: the first object of that name in the scene, active or not.</summary>
+        public static GameObject FindAny(string name) {
+            return Live().FirstOrDefault(o => o.name == name);
+        }
+
         internal static IEnumerable<GameObject> Live() {
             return objects.Where(o => !o.prefab && !o.destroyed);
         }

@@ -139,7 +139,7 @@ namespace UnityEngine {
         }
 
         private static float Degrees(float radians) {
-            var degrees = (float) Math.Round(radians * Mathf.Rad2Deg, 4);
+            var degrees = (float) Math.Round(radians * Mathf.Rad2Deg, 4) + 0f;
             return degrees < 0 ? degrees + 360 : degrees;
         }
 

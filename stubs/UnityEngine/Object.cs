@@ -29,6 +29,7 @@ namespace UnityEngine {
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
             var copy = ((GameObject) original).Copy(null);
+            copy.name += "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.WakeTree(copy);
