@@ -19,6 +19,7 @@ public class MenuTests : GameTest {
         Assert.False(Get("Ingame").activeSelf);
         Assert.Equal("10", Label("CurrentLives"));
         Assert.Equal("-", Label("LabelTimer"));
+        Assert.Equal("MainMenuCamera", GUIManager.Instance.CurrenctCamera.name);
     }
 
     [Fact]
