@@ -220,6 +220,11 @@ public class PlayTests : GameTest {
         Assert.False(Game.CadoObject.GetComponent<Rigidbody>().isKinematic);
         Assert.False(Get("ResumeInGame").activeSelf);
         Assert.True(Get("Pause").activeSelf);
+
+        Player.Wait(1);
+        Player.Click("Pause");
+        Player.Click("MainMenuPause");
+        Assert.Matches(@"Level 1 played for 1\.[01] s", Output.ToString());
     }
 
     [Fact]
