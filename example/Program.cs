@@ -35,12 +35,15 @@ public static class Player {
     }
 
     /// <summary>Presses a steering arrow for that long, then releases it.</summary>
-    public static void Hold(string arrow, float seconds) {
+    public static bool Hold(string arrow, float seconds) {
         var target = GameObject.Find(arrow);
+        if(!target)
+            return false;
         target.SendMessage("Down", null);
         Wait(seconds);
         target.SendMessage("Up", null);
         Engine.RunFrame(Frame);
+        return true;
     }
 
     /// <summary>The Cado touches the object: both get OnTriggerEnter.</summary>
@@ -112,7 +115,7 @@ public static class Program {
                 done = GUIManager.Instance && Player.Level((int) Number(argument));
                 break;
             case "hold":
-                Player.Hold(parts[0], Number(parts[1]));
+                done = Player.Hold(parts[0], Number(parts[1]));
                 break;
             case "touch":
                 done = Player.Touch(argument);

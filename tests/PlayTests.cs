@@ -260,4 +260,18 @@ public class PlayTests : GameTest {
         Player.Mouse(303, 864);
         Assert.Equal(GameState.Playing, Game.CurrentGameState);
     }
+
+    [Fact]
+    public void TheNextColliderButtonRewindsTheWinAnimationAndLoadsTheNextLevel() {
+        StartGame();
+        PlayLevel(1);
+        Player.Touch("Portal");
+        Get("PauseBtn").name = "NextBtn";
+        Player.Mouse(303, 864);
+        var entrance = Get("GUI_WinScreen").animation["LevelWinEntrance"];
+        Assert.Equal(-1, entrance.speed);
+        Assert.Equal(entrance.length, entrance.time);
+        Assert.Equal(1, Game.CurrentLevel);
+        Assert.Equal(GameState.Playing, Game.CurrentGameState);
+    }
 }
