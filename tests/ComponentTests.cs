@@ -101,6 +101,7 @@ public class ComponentTests : GameTest {
         key.Restart();
         Player.Wait(0.65f);
         Assert.Equal(new Vector2(0.25f, 0).ToString(), key.renderer.material.GetTextureOffset("_MainTex").ToString());
+        Assert.Equal(new Vector2(0.25f, 0.5f).ToString(), key.renderer.material.GetTextureScale("_MainTex").ToString());
         key.SetFrame(2);
         Assert.Equal(new Vector2(0.5f, 0.5f).ToString(), key.renderer.material.GetTextureOffset("_MainTex").ToString());
     }

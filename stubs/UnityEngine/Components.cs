@@ -139,7 +139,6 @@ namespace UnityEngine {
     public class AudioSource : Behaviour {
         public bool mute;
         public float pitch = 1;
-        public float volume = 1;
 
         /// <summary>Prints the clip's name (nothing while muted).</summary>
         public void PlayOneShot(AudioClip clip, float volumeScale) {

@@ -75,8 +75,7 @@ namespace UnityEngine {
                 if(behaviour.started && Runs(behaviour))
                     Call(behaviour, "Update", null);
             foreach(var coroutine in coroutines.ToList())
-                if(!coroutine.done && frame > coroutine.yieldFrame && Time.time >= coroutine.resumeAt
-                   && (coroutine.waitFor == null || coroutine.waitFor.done))
+                if(!coroutine.done && frame > coroutine.yieldFrame && Time.time >= coroutine.resumeAt)
                     Step(coroutine);
             coroutines.RemoveAll(c => c.done);
             foreach(var behaviour in Behaviours())
@@ -200,7 +199,6 @@ namespace UnityEngine {
             var wait = current as WaitForSeconds;
             coroutine.yieldFrame = frame;
             coroutine.resumeAt = wait == null ? 0 : Time.time + wait.seconds;
-            coroutine.waitFor = current as Coroutine;
         }
 
         internal static void DestroyLater(Object obj, float seconds) {

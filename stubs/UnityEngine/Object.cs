@@ -229,7 +229,6 @@ namespace UnityEngine {
         internal IEnumerator routine;
         internal float resumeAt;
         internal int yieldFrame;
-        internal Coroutine waitFor;
         internal bool done;
     }
 

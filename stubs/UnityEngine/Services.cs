@@ -17,7 +17,6 @@ namespace UnityEngine {
     }
 
     public enum KeyCode {
-        None,
         A
     }
 
@@ -49,8 +48,7 @@ namespace UnityEngine {
     public enum RuntimePlatform {
         WindowsPlayer,
         WindowsEditor,
-        OSXEditor,
-        Android
+        OSXEditor
     }
 
     public static class Application {
@@ -82,7 +80,6 @@ namespace UnityEngine {
 
     public enum TextAlignment {
         Left,
-        Center,
         Right
     }
 
