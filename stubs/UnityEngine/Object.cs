@@ -79,7 +79,7 @@ namespace UnityEngine {
         public void SetActive(bool value) {
             if(value == activeSelfValue)
                 return;
-            var before = Tree().Where(o => o.activeInHierarchy).ToList();
+            var before = new HashSet<GameObject>(Tree().Where(o => o.activeInHierarchy));
             activeSelfValue = value;
             foreach(var obj in Tree()) {
                 var was = before.Contains(obj);
