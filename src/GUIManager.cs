@@ -597,15 +597,16 @@ public class GUIManager : MonoBehaviour {
             }
         }
 
-        // Arrows are only hidden on the first and last page and shown again on middle pages;
-        // moving from page 0 straight to the last page leaves the left arrow in the state it had
-        // before.
+        // The first page hides the left arrow and the last page the right one; each shows the
+        // arrow that leads to the other pages, so two pages page both ways.
         if(menuFace < 1)
         {
             leftArrow.SetActive(false);
+            rightArrow.SetActive(true);
         }else if(menuFace >= pageCount -1)
         {
             rightArrow.SetActive(false);
+            leftArrow.SetActive(true);
         }else{
             if(!leftArrow.activeSelf)
                 leftArrow.SetActive(true);

@@ -35,7 +35,7 @@ public class LevelSelectTests : GameTest {
     }
 
     [Fact]
-    public void TheRightArrowSlidesToTheLastPageWhichOffersOnlyItsFirstBox() {
+    public void TheArrowsPageToTheLastPageWhichOffersOnlyItsFirstBoxAndBack() {
         StartGame(() => {
             for(var i = 0; i < 20; i++)
                 SaveManager.Instance.SaveLevel(i, i == 19);
@@ -50,12 +50,22 @@ public class LevelSelectTests : GameTest {
         Assert.Equal(1, GUIManager.Instance.MenuFace);
         Assert.Equal(0, GUIManager.Instance.activeSelectBox.transform.localPosition.x, 1);
         Assert.False(Get("LevelSelectRightArrow").activeSelf);
+        Assert.True(Get("LevelSelectLeftArrow").activeSelf);
         Assert.False(balls[0].activeSelf);
         Assert.True(balls[1].activeSelf);
         Assert.Equal("21", Box(1).GetComponent<UILabel>().text);
         Assert.True(Box(1).collider.enabled);
         Assert.Equal("", Box(2).GetComponent<UILabel>().text);
         Assert.False(Box(2).collider.enabled);
+
+        Assert.True(Player.Click("LevelSelectLeftArrow"));
+        Player.Wait(0.5f);
+        Assert.Equal(0, GUIManager.Instance.MenuFace);
+        Assert.True(Get("LevelSelectRightArrow").activeSelf);
+        Assert.False(Get("LevelSelectLeftArrow").activeSelf);
+        Assert.True(Player.Level(1));
+        Assert.Equal(0, Game.CurrentLevel);
+        Assert.Equal(GameState.Playing, Game.CurrentGameState);
     }
 
     [Fact]
