@@ -64,6 +64,7 @@ public static class Scenes {
         BuildUI(gui, lifeManager);
 
         Make("PauseBtn", null, new Vector3(0, 9, -5), "GUIBtn").AddComponent<BoxCollider>().size = new Vector3(2, 1, 1);
+        Make("RetryBtn", null, new Vector3(-3, 9, -5), "GUIBtn").AddComponent<BoxCollider>().size = new Vector3(2, 1, 1);
         gui.TestDistance = 100;
         gui.MenuSounds = new[] { Named<AudioClip>("swoosh click"), Named<AudioClip>("click"), Named<AudioClip>("swoosh") };
 
