@@ -289,6 +289,7 @@ public class GUIManager : MonoBehaviour {
                 GameManager.Instance.LevelTimeTracking(false);
                 Instance.SetNewCurrentCamera();
                 LifeManager.Instance.SaveLives();
+                MainMenuNoAds();
             }
             else
             {

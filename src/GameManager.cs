@@ -62,11 +62,15 @@ public class GameManager : MonoBehaviour {
     }
 
     private void Update() {
-        // Retry deactivates the Cado: it costs a life (none after a win) and the level starts over.
+        // Retry deactivates the Cado: it costs a life (none after a win) and the level starts over;
+        // with no life left the life shop opens over it.
         if(!CadoObject.activeSelf) {
             LifeManager.Instance.AdjustLifeAmount(-1);
             LoadLevel(CurrentLevel, false);
             CurrentGameState = GameState.Playing;
+            GUIManager.Instance.ShowLifeTimer(LifeManager.Instance.CurrentLives < LifeManager.DefaultHeartAmount);
+            if(LifeManager.Instance.CurrentLives < 1)
+                GUIManager.Instance.ShowBuyLifeMenu();
         }
 
         if(timeTracking && !timeTrackingPaused)

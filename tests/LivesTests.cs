@@ -27,16 +27,24 @@ public class LivesTests : GameTest {
     }
 
     [Fact]
-    public void ClosingTheShopMidLevelWithNoLivesLeftGoesToTheLogoMenu() {
-        StartGame(() => Lives(0, DateTime.Now.AddMinutes(5)));
+    public void LosingTheLastLifeOpensTheShopWhoseCancelGoesToTheLogoMenu() {
+        StartGame(() => Lives(1, DateTime.Now.AddMinutes(5)));
         PlayLevel(1);
-        Player.Click("CurrentLives");
+        Player.Mouse(167, 864);
+        Player.Wait(0.1f);
+        Assert.Equal("0", Label("CurrentLives"));
+        Assert.Equal(GameState.Shop, Game.CurrentGameState);
+        Assert.True(Get("LifeShop").activeSelf);
+        Assert.True(Game.CadoObject.GetComponent<Rigidbody>().isKinematic);
         Assert.False(Get("LifeTimer").activeSelf);
         Player.Click("CanceLButtonLifeshopMenu");
         Assert.Equal(GameState.MainMenu, Game.CurrentGameState);
         Assert.Equal(MenuState.Logo, Game.CurrentMenuState);
         Assert.True(Get("LifeTimer").activeSelf);
         Assert.Equal("MainMenuCamera", GUIManager.Instance.CurrenctCamera.name);
+        Assert.True(Get("LogoMenu").activeSelf);
+        Assert.False(Get("Ingame").activeSelf);
+        Assert.True(Player.Click("LogoMenuPlay"));
     }
 
     [Fact]
@@ -53,17 +61,17 @@ public class LivesTests : GameTest {
         StartGame();
         PlayLevel(1);
         Assert.False(Get("LifeTimer").activeSelf);
-        Player.Click("Pause");
-        Player.Click("Retry");
+        Player.Mouse(167, 864);
         Player.Wait(0.1f);
         Assert.Equal("9", Label("CurrentLives"));
+        Assert.True(Get("LifeTimer").activeSelf);
         Assert.Equal(GameState.Playing, Game.CurrentGameState);
         Assert.True(Game.CadoObject.activeSelf);
         var restock = LifeManager.Instance.RestockDate;
         Assert.InRange(restock, DateTime.Now.AddMinutes(9.9), DateTime.Now.AddMinutes(10));
         Assert.StartsWith("9:5", Label("LabelTimer"));
 
-        Player.Click("Retry");
+        Player.Mouse(167, 864);
         Player.Wait(0.1f);
         Assert.Equal("8", Label("CurrentLives"));
         Assert.Equal(restock, LifeManager.Instance.RestockDate);
