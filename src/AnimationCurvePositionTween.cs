@@ -11,7 +11,7 @@ public class AnimationCurvePositionTween : TweenBase<Vector3> {
     private void Awake() {
         localScale = transform.TopParent().localScale;
         
-        if(localScale.x <= 0 && localScale.x <= 0 && localScale.x <= 0)
+        if(localScale.x <= 0 || localScale.y <= 0 || localScale.z <= 0)
             localScale = new Vector3(1f,1f,1f);
 
         // Offsets are divided by the top parent's scale: under scale 2, a curve value of 1 moves
@@ -33,11 +33,11 @@ public class AnimationCurvePositionTween : TweenBase<Vector3> {
     }
 
     /// <summary>
-    /// Duration grows to the longest curve's last key time and never shrinks; null curves are
-    /// skipped.
+    /// Duration grows to the longest curve's last key time and never shrinks; null curves and
+    /// curves without keys are skipped.
     /// </summary>
     private void UpdateDuration(ref AnimationCurve animationCurve) {
-        if(animationCurve == null)
+        if(animationCurve == null || animationCurve.length == 0)
             return;
         if(animationCurve[animationCurve.length - 1].time > Duration)
             Duration = animationCurve[animationCurve.length - 1].time;

@@ -115,7 +115,7 @@ public class ComponentTests : GameTest {
         logo.transform.parent = Get("LogoMenu").transform;
         logo.transform.localPosition = new Vector3(0, 250, 0);
         var bob = logo.AddComponent<AnimationCurvePositionTween>();
-        bob.CurvePosX = bob.CurvePosZ = new AnimationCurve(new Keyframe(0, 0, 0, 0));
+        bob.CurvePosX = bob.CurvePosZ = new AnimationCurve();
         bob.CurvePosY = new AnimationCurve(new Keyframe(0, 0, 0, 0), new Keyframe(1, 10, 0, 0), new Keyframe(2, 0, 0, 0));
         logo.SetActive(true);
         Assert.Equal(2, bob.Duration);
