@@ -93,7 +93,9 @@ public class MyGUIText : BaseMonoBehaviour {
     }
 
     private void Clear() {
-        // Objects return to the pool hidden, parented under the shared container.
+        // Objects return to the pool hidden, parented under the shared container; this object's
+        // own glyph is blanked until a character takes it again.
+        GetComponent<MeshFilter>().mesh = null;
         for(var i = instantiatedCharacters.Count - 1; i >= 0; i--) {
             instantiatedCharacters[i].SetActive(false);
             instantiatedCharacters[i].transform.parent = characterContainer.transform;

@@ -31,6 +31,10 @@ public class ComponentTests : GameTest {
         Assert.Equal(-0.85f, GlyphOffsets(title).Single(), 3);
         Assert.Equal("glyph B", title.GetComponent<MeshFilter>().mesh.name);
         Assert.Contains(Glyphs(title).Single(), made);
+
+        GUIManager.Instance.UpdateGuiText("Title", "A ");
+        Assert.Null(title.GetComponent<MeshFilter>().mesh);
+        Assert.Equal("glyph A", Glyphs(title).Single().GetComponent<MeshFilter>().mesh.name);
     }
 
     [Fact]
