@@ -108,13 +108,17 @@ public class LifeManager: MonoBehaviour {
 
         EventManager.Instance.SafeEventCall(amount > 0 ? EventManager.Instance.OnGetCado : EventManager.Instance.OnLooseCado);
 
-        // Passing int.MaxValue switches to unlimited lives.
-        if(amount == int.MaxValue)
+        // Passing int.MaxValue switches to unlimited lives and leaves the count as it is.
+        if(amount == int.MaxValue) {
             UnlimitedHeart();
+            amount = 0;
+        }
 
-        // The countdown starts only when lives fall from full; later losses leave it running.
-        if(CurrentLives >= DefaultHeartAmount && CurrentLives + amount < DefaultHeartAmount)
+        // A new countdown starts only when lives fall from full; later losses leave it running.
+        if(CurrentLives >= DefaultHeartAmount && CurrentLives + amount < DefaultHeartAmount) {
+            timerActive = false;
             SetRestockDate();
+        }
 
         CurrentLives += amount;
         SaveLives();

@@ -87,13 +87,20 @@ public class LivesTests : GameTest {
     }
 
     [Fact]
-    public void OnceTheRestockTimePassesLivesRefillToTen() {
+    public void OnceTheRestockTimePassesLivesRefillToTenAndTheNextLossStartsANewCountdown() {
         StartGame(() => Lives(3, DateTime.Now.AddMinutes(-1)));
         Player.Wait(Player.Frame);
         Assert.Equal("10", Label("CurrentLives"));
         Assert.Equal("-", Label("LabelTimer"));
         Assert.False(Get("LifeTimer").activeSelf);
         Assert.Equal(10, PlayerPrefs.GetInt("CurrentLives"));
+
+        PlayLevel(1);
+        var lost = DateTime.Now;
+        Player.Mouse(167, 864);
+        Player.Wait(0.1f);
+        Assert.Equal("9", Label("CurrentLives"));
+        Assert.InRange(LifeManager.Instance.RestockDate, lost.AddMinutes(10), DateTime.Now.AddMinutes(10));
     }
 
     [Fact]
@@ -103,6 +110,8 @@ public class LivesTests : GameTest {
         Assert.Equal("", Label("CurrentLives"));
         Assert.True(Get("UnlimitedSprite").activeSelf);
         var saved = PlayerPrefs.GetInt("CurrentLives");
+        Assert.Equal(10, saved);
+        Assert.Null(PlayerPrefs.GetString("RestockDate", null));
 
         PlayLevel(1);
         Player.Click("Pause");
