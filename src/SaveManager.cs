@@ -12,12 +12,13 @@ public class SaveManager {
     }
 
     /// <summary>
-    /// Stores 2 for a win with the star and 1 without; LoadLevel returns 0 for levels never won.
+    /// Stores 2 for a win with the star and 1 without, keeping a star won before; LoadLevel
+    /// returns 0 for levels never won.
     /// </summary>
     public void SaveLevel(int levelId, bool gotStar) {
         EventManager.Instance.OnWin(gotStar ? true : false);
         //if gotStar = true -> save star !!volume data is bigger than 1/0
-        PlayerPrefs.SetInt("Level " + levelId, gotStar ? 2 : 1);
+        PlayerPrefs.SetInt("Level " + levelId, gotStar ? 2 : Mathf.Max(1, LoadLevel(levelId)));
     }
 
     public int LoadLevel(int levelId) {
