@@ -27,7 +27,7 @@ public class ANimationSprite : MonoBehaviour
 
     public void Start()
     {
-        offset = new Vector2(0 * size.x, (float)(1 - size.y - 0 * size.y));
+        offset = new Vector2(0 * size.x, 1 - size.y - 0 * size.y);
     }
 
     // Update is called once per frame

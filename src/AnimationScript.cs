@@ -32,10 +32,10 @@ public class AnimationScript : MonoBehaviour
     {
         // One tile's share of the texture. For example, a 4 by 2 grid gives (0.25, 0.5). Both tile
         // counts must be above zero.
-        size = new Vector2((float)(1f / UvAnimationTileX), (float)(1f / UvAnimationTileY));
+        size = new Vector2(1f / UvAnimationTileX, 1f / UvAnimationTileY);
         // UV origin is bottom-left, so the top-left tile starts at y = 1 - size.y. For example,
         // 0.5 for two rows.
-        offset = new Vector2(0 * size.x, (float)(1 - size.y - 0 * size.y));
+        offset = new Vector2(0 * size.x, 1 - size.y - 0 * size.y);
         renderer.material.SetTextureOffset("_MainTex", offset);
         renderer.material.SetTextureScale("_MainTex", size);
     }
@@ -89,7 +89,7 @@ public class AnimationScript : MonoBehaviour
         uIndex = index % UvAnimationTileX;
         vIndex = index / UvAnimationTileX;
 
-        offset = new Vector2((float)uIndex * size.x, (float)(1 - size.y - vIndex * size.y));
+        offset = new Vector2(uIndex * size.x, 1 - size.y - vIndex * size.y);
 
         renderer.material.SetTextureOffset("_MainTex", offset);
         renderer.material.SetTextureScale("_MainTex", size);
@@ -112,7 +112,7 @@ public class AnimationScript : MonoBehaviour
         UvAnimationTileY = uvAnimationTileY;
 
         // Size is recomputed for the new grid. The offset is only applied on the next Update.
-        size = new Vector2((float)(1f / UvAnimationTileX), (float)(1f / UvAnimationTileY));
+        size = new Vector2(1f / UvAnimationTileX, 1f / UvAnimationTileY);
 
         time = 0;
     }
@@ -125,7 +125,7 @@ public class AnimationScript : MonoBehaviour
         UvAnimationTileX = uvAnimationTileX;
         UvAnimationTileY = uvAnimationTileY;
 
-        size = new Vector2((float)(1f / UvAnimationTileX), (float)(1f / UvAnimationTileY));
+        size = new Vector2(1f / UvAnimationTileX, 1f / UvAnimationTileY);
 
         time = 0;
         RunOnce = runOnce;
@@ -139,7 +139,7 @@ public class AnimationScript : MonoBehaviour
         UvAnimationTileX = uvAnimationTileX;
         UvAnimationTileY = uvAnimationTileY;
 
-        size = new Vector2((float)(1f / UvAnimationTileX), (float)(1f / UvAnimationTileY));
+        size = new Vector2(1f / UvAnimationTileX, 1f / UvAnimationTileY);
 
         time = 0;
         RunOnce = runOnce;
@@ -154,7 +154,7 @@ public class AnimationScript : MonoBehaviour
         UvAnimationTileX = uvAnimationTileX;
         UvAnimationTileY = uvAnimationTileY;
 
-        size = new Vector2((float)(1f / UvAnimationTileX), (float)(1f / UvAnimationTileY));
+        size = new Vector2(1f / UvAnimationTileX, 1f / UvAnimationTileY);
 
         time = 0;
         RunOnce = runOnce;
@@ -170,7 +170,7 @@ public class AnimationScript : MonoBehaviour
         UvAnimationTileX = uvAnimationTileX;
         UvAnimationTileY = uvAnimationTileY;
 
-        size = new Vector2((float)(1f / UvAnimationTileX), (float)(1f / UvAnimationTileY));
+        size = new Vector2(1f / UvAnimationTileX, 1f / UvAnimationTileY);
 
         time = 0;
         RunOnce = runOnce;
@@ -215,7 +215,7 @@ public class AnimationScript : MonoBehaviour
         uIndex = index % UvAnimationTileX;
         vIndex = index / UvAnimationTileX;
 
-        offset = new Vector2((float)uIndex * size.x, (float)(1 - size.y - vIndex * size.y));
+        offset = new Vector2(uIndex * size.x, 1 - size.y - vIndex * size.y);
 
         renderer.material.SetTextureOffset("_MainTex", offset);
         renderer.material.SetTextureScale("_MainTex", size);

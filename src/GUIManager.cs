@@ -371,8 +371,8 @@ public class GUIManager : MonoBehaviour {
         if (tempHeight < 0) tempHeight*=-1;
 
         Debug.Log(tempWidth + " " + tempHeight);
-        HeightDifferencePercentage = (float)(System.Decimal.Divide(tempWidth, (decimal)ORIGINAL_WIDTH));
-        WidthDifferencePercentage = (float)(System.Decimal.Divide(tempHeight, (decimal)ORIGINAL_HEIGHT));
+        HeightDifferencePercentage = (float)System.Decimal.Divide(tempWidth, ORIGINAL_WIDTH);
+        WidthDifferencePercentage = (float)System.Decimal.Divide(tempHeight, ORIGINAL_HEIGHT);
         Debug.Log(HeightDifferencePercentage + " "+ WidthDifferencePercentage);
     }
     public void ApplyResolution()

@@ -16,7 +16,7 @@ public class SaveManager {
     /// returns 0 for levels never won.
     /// </summary>
     public void SaveLevel(int levelId, bool gotStar) {
-        EventManager.Instance.OnWin(gotStar ? true : false);
+        EventManager.Instance.OnWin(gotStar);
         //if gotStar = true -> save star !!volume data is bigger than 1/0
         PlayerPrefs.SetInt("Level " + levelId, gotStar ? 2 : Mathf.Max(1, LoadLevel(levelId)));
     }

@@ -18,7 +18,7 @@ public class SplashScreen : MonoBehaviour {
         float targetaspect = 0.75f;
 
         // determine the game window's current aspect ratio
-        float windowaspect = (float) Screen.width / (float) Screen.height;
+        float windowaspect = (float) Screen.width / Screen.height;
 
         // current viewport height should be scaled by this amount
         float scaleheight = windowaspect / targetaspect;
