@@ -112,7 +112,7 @@ public class InputManager: MonoBehaviour {
     /// </summary>
     private void RotateLevel() {
         Level.RotateAround(Vector3.zero, Vector3.forward, ControlSensivity*normalizedInput*Time.deltaTime);
-        cado.RotateAround(Vector3.zero, Vector3.forward, (ControlSensivity*0.8f)*normalizedInput*Time.deltaTime);
+        cado.RotateAround(Vector3.zero, Vector3.forward, (ControlSensivity*CadoFollowLevelPercent)*normalizedInput*Time.deltaTime);
     }
 
     /// <summary>

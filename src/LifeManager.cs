@@ -197,7 +197,7 @@ public class LifeManager: MonoBehaviour {
         // An active countdown is never restarted; a new one ends ten minutes from now.
         if(!timerActive) {
             timerActive = true;
-            restockDate = DateTime.Now.AddMinutes(10);
+            restockDate = DateTime.Now.AddMinutes(DefaultHeartTimer);
         }
     }
     #endregion
