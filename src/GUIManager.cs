@@ -363,10 +363,8 @@ public class GUIManager : MonoBehaviour {
     /// </summary>
     void CalcDif()
     {
-        int currentScreenWidth = Screen.width;
-        int currentScreenHeight = Screen.height;
-        int tempWidth = currentScreenWidth - ORIGINAL_WIDTH;
-        int tempHeight = currentScreenHeight - ORIGINAL_HEIGHT;
+        int tempWidth = Screen.width - ORIGINAL_WIDTH;
+        int tempHeight = Screen.height - ORIGINAL_HEIGHT;
         if (tempWidth < 0) tempWidth*=-1;
         if (tempHeight < 0) tempHeight*=-1;
 
@@ -391,16 +389,12 @@ public class GUIManager : MonoBehaviour {
 
     Vector3 FindNewPosition(Vector3 currentPosition)
     {
-        Vector3 temp;
-        int currentScreenWidth = Screen.width;
-        int currentScreenHeight = Screen.height;
         // The offset is subtracted on smaller screens and added on larger ones, so position scales
         // by (1 ± ratio); z is always reset to 0.
-        float tempXDif = (currentScreenWidth < ORIGINAL_WIDTH) ? (currentPosition.x * -WidthDifferencePercentage) : (currentPosition.x*WidthDifferencePercentage);
-        float tempYDif = (currentScreenHeight < ORIGINAL_HEIGHT) ? (currentPosition.y * -HeightDifferencePercentage) : (currentPosition.y*HeightDifferencePercentage);
+        float tempXDif = (Screen.width < ORIGINAL_WIDTH) ? (currentPosition.x * -WidthDifferencePercentage) : (currentPosition.x*WidthDifferencePercentage);
+        float tempYDif = (Screen.height < ORIGINAL_HEIGHT) ? (currentPosition.y * -HeightDifferencePercentage) : (currentPosition.y*HeightDifferencePercentage);
 
-        temp = new Vector3(currentPosition.x + tempXDif, currentPosition.y + tempYDif, 0);
-        return temp;
+        return new Vector3(currentPosition.x + tempXDif, currentPosition.y + tempYDif, 0);
     }
 
     #endregion

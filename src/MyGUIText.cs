@@ -70,10 +70,9 @@ public class MyGUIText : BaseMonoBehaviour {
                     break;
                 }
                 if(instance != gameObject) {
-                    Transform thisTransform = instance.transform;
                     // Offset is the mean of both running widths times 0.85 and scale: at scale 1
                     // with one-unit glyphs the second sits 0.85 out, the third 1.7.
-                    thisTransform.position = new Vector3(myTransform.position.x + ((Alignment == TextAlignment.Right) ? -(index/2 + prevIndex/2)*(Spaceing*myTransform.localScale.x) : (index/2 + prevIndex/2)*(Spaceing*myTransform.localScale.x)), myTransform.position.y, myTransform.position.z);
+                    instance.transform.position = new Vector3(myTransform.position.x + ((Alignment == TextAlignment.Right) ? -(index/2 + prevIndex/2)*(Spaceing*myTransform.localScale.x) : (index/2 + prevIndex/2)*(Spaceing*myTransform.localScale.x)), myTransform.position.y, myTransform.position.z);
 
                     instantiatedCharacters.Add(instance);
 
