@@ -6,8 +6,8 @@ using UnityEngine;
 /// Pressed, it feeds steering input each frame and grows; released, it shrinks back.
 /// </summary>
 public class SteeringArrowScript : MonoBehaviour {
-    public const float GrowTime = 6f;
-    public const float ShrinkTime = 6f;
+    public const float GrowSpeed = 6f;
+    public const float ShrinkSpeed = 6f;
 
     public float MaxSize;
     public float StandardSize;
@@ -44,7 +44,7 @@ public class SteeringArrowScript : MonoBehaviour {
     public void Grow() {
         if(myTransform.localScale.x < maxSizeValue) {
             // Grows six scale units per second, so 1 to 1.5 takes about a twelfth of a second.
-            myTransform.localScale += Vector3.one*GrowTime*Time.deltaTime;
+            myTransform.localScale += Vector3.one*GrowSpeed*Time.deltaTime;
         } else {
             myTransform.localScale = new Vector3(maxSizeValue, maxSizeValue, maxSizeValue);
         }
@@ -52,7 +52,7 @@ public class SteeringArrowScript : MonoBehaviour {
 
     public void Shrink() {
         if(myTransform.localScale.x > minSizeValue) {
-            myTransform.localScale -= Vector3.one*ShrinkTime*Time.deltaTime;
+            myTransform.localScale -= Vector3.one*ShrinkSpeed*Time.deltaTime;
         } else {
             Reset();
         }
